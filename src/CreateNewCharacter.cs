@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Editor helper. CopyHitBoxes adds a HitBoxesScript to copyHitBox and points each hit box at the
+/// copy's bone with the same name.
+/// </summary>
+public class CreateNewCharacter : MonoBehaviour {
+    public GameObject originalHitBox;
+    public GameObject copyHitBox;
+    public string path;
+    HitBoxesScript hitboxesOnCopy;
+    HitBoxesScript hitboxesOnOriginal;
+    string temp;
+    Transform tempTransform;
+    public string newCharacterName;
+    public int idCharacter;
+    [HideInInspector]
+    public string pathCopyFile;
+    public string[] moveNames;
+    public List<Object> objs;
+    public Mesh a;
+    // Use this for initialization
+    void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+    /// <summary>
+    /// Copies public fields only; array fields end up shared with the source component.
+    /// </summary>
+    T CopyComponent<T>(T original,GameObject destination) where T:Component
+    {
+        System.Type type = original.GetType();
+        var dst = destination.AddComponent(type) as T;
+        var fields = type.GetFields();
+        foreach(var field in fields)
+        {
+            field.SetValue(dst, field.GetValue(original));
+        }
+        return dst;
+    }
+    public void CopyHitBoxes()
+    {
+        HitBoxesScript boxes = CopyComponent<HitBoxesScript>(originalHitBox.GetComponent<HitBoxesScript>(), copyHitBox);
+        hitboxesOnOriginal = originalHitBox.GetComponent<HitBoxesScript>();
+        hitboxesOnCopy = copyHitBox.GetComponent<HitBoxesScript>();
+        for (int i =0;i< hitboxesOnOriginal.hitBoxes.Length; i++)
+        {
+            // Strips " (UnityEngine.Transform)" to get the bone name. The copy's bone must be the
+            // only active object with that name for Find to return it.
+            temp = hitboxesOnOriginal.hitBoxes[i].position.ToString();
+            temp = temp.Substring(0, temp.LastIndexOf(' '));
+            tempTransform = GameObject.Find(temp).transform;
+            hitboxesOnCopy.hitBoxes[i].position = tempTransform;
+        }
+    }
+    public void ReplaceMoves()
+    {
+        Debug.Log("rabotaet");
+    }
+
+
+
+}
