@@ -99,7 +99,8 @@ public class GBNHZshow : MonoBehaviour {
     }
 
     /// <summary>
-    /// Does nothing when no ad is loaded. A shown ad restarts the countdown at updatetime.
+    /// Does nothing when no ad is loaded. A shown ad restarts the countdown at updatetime, and
+    /// canShow stays false until it runs out.
     /// </summary>
     public void ShowNow()
     {
@@ -107,6 +108,7 @@ public class GBNHZshow : MonoBehaviour {
         if(HZInterstitialAd.IsAvailable())
         {
             t = updatetime;
+            canShow = false;
             HZInterstitialAd.Show();
         }
     }

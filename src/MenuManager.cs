@@ -523,6 +523,7 @@ public class MenuManager : MonoBehaviour
         GlobalStack.selectperson = SelectedNinja;
         Model_Ninja[SelectedNinja].SetActive(false);
         Panel_NinjaSelect.SetActive(false);
+        NextPanel.SetActive(true);
 
         FindObjectOfType<LANRIDORFlurry>().pSetEventStr("Player selected ninja " + SelectedNinja); 
     }

@@ -20,16 +20,15 @@ public class Selector : MonoBehaviour
         UFE.config = FindObjectOfType<UFE>().UFE_Config;
         players[GlobalStack.selectperson].characterName = PlayerPrefs.GetString("CharName" + GlobalStack.selectperson);
         bots[GlobalStack.selectenemy].characterName = PlayerPrefs.GetString("EnemyName");
-        // Every hit of a move takes the strength of its first hit. currentDamagelvl / 10 is
-        // integer division: Medium (10) at level 25 gives 10 + 10 × 2 = 30, and below level 10 it
-        // stays 10.
+        // Every hit of a move takes the strength of its first hit. The multiply runs before the
+        // divide: Medium (10) at level 5 gives 10 + 50 / 10 = 15.
         for (int i = 0; i < players[GlobalStack.selectperson].moves[0].attackMoves.Length; i++) //Генерация урона игрока
         {
             if (players[GlobalStack.selectperson].moves[0].attackMoves[i].hits.Length > 0)
             {
                 for (int j = 0; j < players[GlobalStack.selectperson].moves[0].attackMoves[i].hits.Length; j++)
                 {
-                    players[GlobalStack.selectperson].moves[0].attackMoves[i].hits[j].damageOnHit = DamageReroll(players[GlobalStack.selectperson].moves[0].attackMoves[i].hits[0].hitStrength) + DamageReroll(players[GlobalStack.selectperson].moves[0].attackMoves[i].hits[0].hitStrength) * (GlobalStack.currentDamagelvl / 10); // Урон из этого хита с учетом всех модификаторов
+                    players[GlobalStack.selectperson].moves[0].attackMoves[i].hits[j].damageOnHit = DamageReroll(players[GlobalStack.selectperson].moves[0].attackMoves[i].hits[0].hitStrength) + DamageReroll(players[GlobalStack.selectperson].moves[0].attackMoves[i].hits[0].hitStrength) * GlobalStack.currentDamagelvl / 10; // Урон из этого хита с учетом всех модификаторов
                     players[GlobalStack.selectperson].moves[0].attackMoves[i].hits[j].damageScaling = false;
                 }
             }
