@@ -37,9 +37,10 @@ public static class Program
         return 0;
     }
 
-    /// <summary>A new run: the build list, scene 0 loaded and its first frame.</summary>
+    /// <summary>A new run, in the editor or as a player's game: the build list, scene 0 loaded and its first frame.</summary>
     public static void Start(bool editor)
     {
+        Application.isEditor = editor;
         EngineHost.Boot(editor ? new Action[] { Editor } : new Action[] { Menu, Arena, Arena, Arena, Arena });
         EngineHost.Load(0);
         EngineHost.Frame(FrameSeconds);

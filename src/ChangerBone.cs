@@ -35,12 +35,26 @@ public class ChangerBone : MonoBehaviour
         }
         return dst;
     }
+    /// <summary>
+    /// A hit box of the copy's own with the source's public fields, so that pointing it at the
+    /// copy's bone leaves the original's hit box as it was.
+    /// </summary>
+    HitBox CopyHitBox(HitBox source)
+    {
+        HitBox box = new HitBox();
+        foreach (var field in typeof(HitBox).GetFields())
+        {
+            field.SetValue(box, field.GetValue(source));
+        }
+        return box;
+    }
     public void copy()
     {
         HitBoxesScript boxes = CopyComponent<HitBoxesScript>(original.GetComponent<HitBoxesScript>(), Copy);
         copynow = false;
         hitboxesOnOriginal = original.GetComponent<HitBoxesScript>();
         hitboxesOnCopy = Copy.GetComponent<HitBoxesScript>();
+        hitboxesOnCopy.hitBoxes = System.Array.ConvertAll(hitboxesOnOriginal.hitBoxes, CopyHitBox);
         for (int i = 0; i < hitboxesOnOriginal.hitBoxes.Length; i++)
         {
             // Transform.ToString gives "Name (UnityEngine.Transform)", so cutting at the last
@@ -68,6 +82,7 @@ public class ChangerBone : MonoBehaviour
             HitBoxesScript boxes = CopyComponent<HitBoxesScript>(original.GetComponent<HitBoxesScript>(), Copy);
             hitboxesOnOriginal = original.GetComponent<HitBoxesScript>();
             hitboxesOnCopy = Copy.GetComponent<HitBoxesScript>();
+            hitboxesOnCopy.hitBoxes = System.Array.ConvertAll(hitboxesOnOriginal.hitBoxes, CopyHitBox);
             for (int m = 0; m < hitboxesOnOriginal.hitBoxes.Length; m++)
             {
                 temp = hitboxesOnOriginal.hitBoxes[m].position.ToString();

@@ -44,11 +44,25 @@ public class CreateNewCharacter : MonoBehaviour {
         }
         return dst;
     }
+    /// <summary>
+    /// A hit box of the copy's own with the source's public fields, so that pointing it at the
+    /// copy's bone leaves the original's hit box as it was.
+    /// </summary>
+    HitBox CopyHitBox(HitBox source)
+    {
+        HitBox box = new HitBox();
+        foreach(var field in typeof(HitBox).GetFields())
+        {
+            field.SetValue(box, field.GetValue(source));
+        }
+        return box;
+    }
     public void CopyHitBoxes()
     {
         HitBoxesScript boxes = CopyComponent<HitBoxesScript>(originalHitBox.GetComponent<HitBoxesScript>(), copyHitBox);
         hitboxesOnOriginal = originalHitBox.GetComponent<HitBoxesScript>();
         hitboxesOnCopy = copyHitBox.GetComponent<HitBoxesScript>();
+        hitboxesOnCopy.hitBoxes = System.Array.ConvertAll(hitboxesOnOriginal.hitBoxes, CopyHitBox);
         for (int i =0;i< hitboxesOnOriginal.hitBoxes.Length; i++)
         {
             // Strips " (UnityEngine.Transform)" to get the bone name. The copy's bone must be the

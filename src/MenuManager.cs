@@ -324,7 +324,8 @@ public class MenuManager : MonoBehaviour
         {
             PlayerPrefs.SetInt("money", 99999);
         }
-        if (ControlFreak2.CF2Input.GetKeyDown(KeyCode.Z))
+        // Z wipes the save only in the editor, as a developer's reset, never in a player's game.
+        if (Application.isEditor && ControlFreak2.CF2Input.GetKeyDown(KeyCode.Z))
         {
             PlayerPrefs.DeleteAll();
         }
@@ -537,6 +538,7 @@ public class MenuManager : MonoBehaviour
             PlayerPrefs.SetInt("money", cash);
             PlayerPrefs.SetInt("openninja" + SelectedNinja, 1);
             FindObjectOfType<LANRIDORFlurry>().pSetEventStr("Player buyed ninja " + SelectedNinja);
+            LANRIDORFlurry.Instance.pSetEventKeyVal("Buy Boxer ", SelectedNinja.ToString());
             // This ad is shown on every purchase without checking the canShow cooldown.
             GBNHZshow.Instance.ShowNow();
         }
@@ -544,8 +546,6 @@ public class MenuManager : MonoBehaviour
         SetNinjaSelectionInterface();
         money_Update();
         animcountcurrent++;
-
-        LANRIDORFlurry.Instance.pSetEventKeyVal("Buy Boxer ", SelectedNinja.ToString());
     }
     //---
     public void _TryToBuyUpgrade(bool HP)

@@ -287,6 +287,9 @@ namespace UnityEngine
 
     public static class Application
     {
+        // Set by the host: true while it plays the game in the editor; a player's game leaves it false.
+        public static bool isEditor { get; set; }
+
         public static void LoadLevel(int index)
         {
             EngineHost.Load(index);

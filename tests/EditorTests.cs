@@ -7,7 +7,7 @@ public class EditorTests : Play
     static readonly string[] Bones = { "Hips", "Head", "Hand L", "Hand R" };
 
     [Fact]
-    public void EachToolPutsTheCopysHitBoxesOnItsOwnBonesFoundByName()
+    public void EachToolPutsTheCopysHitBoxesOnItsOwnBonesFoundByNameAndLeavesTheOriginals()
     {
         foreach (string tool in new[] { "copynow", "CopyHitBoxes" })
         {
@@ -17,20 +17,26 @@ public class EditorTests : Play
             HitBox[] boxes = copy.GetComponent<HitBoxesScript>().hitBoxes;
             Assert.Equal(Bones, boxes.Select(b => b.position.name));
             Assert.All(boxes, b => Assert.Same(copy.transform, b.position.root));
+            Assert.All(Original().hitBoxes, b => Assert.Equal("Original", b.position.root.name));
             Assert.False(Find<ChangerBone>().copynow);
         }
     }
 
     [Fact]
-    public void CopyListGivesEveryModelTheOriginalsSharedHitBoxesEndingOnTheLast()
+    public void CopyListGivesEveryModelHitBoxesOnItsOwnBonesAndLeavesTheOriginals()
     {
         Program.Start(true);
         Steps("copyListnow");
         GameObject[] copies = EngineHost.Objects.Where(o => o.name.StartsWith("Copy")).ToArray();
-        HitBoxesScript[] scripts = copies.Select(c => c.GetComponent<HitBoxesScript>()).ToArray();
-        Assert.Equal(2, scripts.Count(s => s != null));
-        Assert.All(scripts.SelectMany(s => s.hitBoxes), b => Assert.Same(copies[1].transform, b.position.root));
+        foreach (GameObject copy in copies)
+            Assert.All(copy.GetComponent<HitBoxesScript>().hitBoxes, b => Assert.Same(copy.transform, b.position.root));
+        Assert.All(Original().hitBoxes, b => Assert.Equal("Original", b.position.root.name));
         Assert.Equal(new[] { false, true }, copies.Select(c => c.activeSelf));
         Assert.False(Find<ChangerBone>().copyListnow);
+    }
+
+    static HitBoxesScript Original()
+    {
+        return EngineHost.Objects.Single(o => o.name == "Original").GetComponent<HitBoxesScript>();
     }
 }

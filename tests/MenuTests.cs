@@ -176,13 +176,15 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void MoneyComesFromGiftsRewardsAndTheAKeyAndZWipesTheSave()
+    public void MoneyComesFromGiftsRewardsAndTheAKeyAndZWipesTheSaveOnlyInTheEditor()
     {
         Program.Start(false);
         Steps("GiveHimSomeMoney:500");
         Assert.Equal("500", Menu.Text_Money.text);
-        Steps("GiveMoney");
+        Steps("GiveMoney", "key:Z");
         Assert.Equal("99999", Menu.Text_Money.text);
+        Assert.True(PlayerPrefs.HasKey("openninja0"));
+        Application.isEditor = true;
         Steps("key:Z");
         Assert.False(PlayerPrefs.HasKey("openninja0"));
         Assert.False(PlayerPrefs.HasKey("money"));
