@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class Controller_Screen : MonoBehaviour {
-    bool i;
+    bool paused;
 	// Use this for initialization
 	void Start () {
 	
@@ -9,10 +9,10 @@ public class Controller_Screen : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Z toggles pause. i starts false, so the first press sets timeScale to 0.
+		// Z toggles pause. paused starts false, so the first press sets timeScale to 0.
 		if(ControlFreak2.CF2Input.GetKeyDown(KeyCode.Z))
         {
-            if (i)
+            if (paused)
             {
                 Time.timeScale = 1;
             }
@@ -20,7 +20,7 @@ public class Controller_Screen : MonoBehaviour {
             {
                 Time.timeScale = 0;
             }
-            i = !i;
+            paused = !paused;
         }
 	}
 }
