@@ -28,7 +28,7 @@ public class Selector : MonoBehaviour
             {
                 for (int j = 0; j < players[GlobalStack.selectperson].moves[0].attackMoves[i].hits.Length; j++)
                 {
-                    players[GlobalStack.selectperson].moves[0].attackMoves[i].hits[j].damageOnHit = DamageReroll(players[GlobalStack.selectperson].moves[0].attackMoves[i].hits[0].hitStrength) + DamageReroll(players[GlobalStack.selectperson].moves[0].attackMoves[i].hits[0].hitStrength) * GlobalStack.currentDamagelvl / 10; // Урон из этого хита с учетом всех модификаторов
+                    players[GlobalStack.selectperson].moves[0].attackMoves[i].hits[j].damageOnHit = BaseDamage(players[GlobalStack.selectperson].moves[0].attackMoves[i].hits[0].hitStrength) + BaseDamage(players[GlobalStack.selectperson].moves[0].attackMoves[i].hits[0].hitStrength) * GlobalStack.currentDamagelvl / 10; // Урон из этого хита с учетом всех модификаторов
                     players[GlobalStack.selectperson].moves[0].attackMoves[i].hits[j].damageScaling = false;
                 }
             }
@@ -37,10 +37,10 @@ public class Selector : MonoBehaviour
         GlobalStack.enemydamage = GlobalStack.currentDamagelvl + UnityEngine.Random.Range(-1, 2);
         GlobalStack.enemyhealth = GlobalStack.currentHPlvl + UnityEngine.Random.Range(-1, 2);
         int level = GlobalStack.enemydamage + GlobalStack.enemyhealth;
-        // Splits level in two. For level above 0, randdmg is 0 to level-1 and randhp is 1 to
+        // Splits level in two. For level above 0, randhp is 0 to level-1 and randdmg is 1 to
         // level. For level 0 both are 0.
-        int randdmg = UnityEngine.Random.RandomRange(0, level);
-        int randhp = level - randdmg;
+        int randhp = UnityEngine.Random.RandomRange(0, level);
+        int randdmg = level - randhp;
 
         for (int i = 0; i < bots[GlobalStack.selectenemy].moves[0].attackMoves.Length; i++)// Размен уровней между ботом
         {
@@ -48,16 +48,16 @@ public class Selector : MonoBehaviour
             {
                 for (int j = 0; j < bots[GlobalStack.selectenemy].moves[0].attackMoves[i].hits.Length; j++)
                 {
-                    // The multiply runs before the divide: Heavy (15) with randhp 7 gives 15 + 105
+                    // The multiply runs before the divide: Heavy (15) with randdmg 7 gives 15 + 105
                     // / 10 = 25.
-                    bots[GlobalStack.selectenemy].moves[0].attackMoves[i].hits[j].damageOnHit = DamageReroll(bots[GlobalStack.selectenemy].moves[0].attackMoves[i].hits[0].hitStrength) + DamageReroll(bots[GlobalStack.selectenemy].moves[0].attackMoves[i].hits[0].hitStrength) * randhp / 10; // Урон из этого хита с учетом всех модификаторов
+                    bots[GlobalStack.selectenemy].moves[0].attackMoves[i].hits[j].damageOnHit = BaseDamage(bots[GlobalStack.selectenemy].moves[0].attackMoves[i].hits[0].hitStrength) + BaseDamage(bots[GlobalStack.selectenemy].moves[0].attackMoves[i].hits[0].hitStrength) * randdmg / 10; // Урон из этого хита с учетом всех модификаторов
                     bots[GlobalStack.selectenemy].moves[0].attackMoves[i].hits[j].damageScaling = false;
                 }
             }
         }
-        // HP level 4 gives 260. The bot gets 200 plus 25 for each randdmg point.
+        // HP level 4 gives 260. The bot gets 200 plus 25 for each randhp point.
         players[GlobalStack.selectperson].lifePoints = 200 + GlobalStack.currentHPlvl * 15;
-        bots[GlobalStack.selectenemy].lifePoints = 200 + randdmg * 25;
+        bots[GlobalStack.selectenemy].lifePoints = 200 + randhp * 25;
 
         // stages[0] also takes the chosen stage's boundaries.
         UFE.config.stages[0].leftBoundary = UFE.config.stages[GlobalStack.selectedlocal].leftBoundary;
@@ -72,7 +72,7 @@ public class Selector : MonoBehaviour
     {
 
     }
-    int DamageReroll(HitStrengh type)
+    int BaseDamage(HitStrengh type)
     {
         int damage;
         switch (type)
