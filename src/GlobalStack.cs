@@ -17,7 +17,7 @@ public static class GlobalStack
     public static int enemydamage;
     public static int enemyhealth;
 
-    public static int selectedlocal;
+    public static int selectedlocation;
 
     public static int fights;
     /// <summary>

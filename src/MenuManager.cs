@@ -729,7 +729,7 @@ public class MenuManager : MonoBehaviour
     public void _SelectLocation()
     {
         PlayerPrefs.SetInt("location", SelectedLocation);
-        GlobalStack.selectedlocal = SelectedLocation;
+        GlobalStack.selectedlocation = SelectedLocation;
         
         SetFightScreen();
     }

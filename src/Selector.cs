@@ -60,9 +60,9 @@ public class Selector : MonoBehaviour
         bots[GlobalStack.selectenemy].lifePoints = 200 + randhp * 25;
 
         // stages[0] also takes the chosen stage's boundaries.
-        UFE.config.stages[0].leftBoundary = UFE.config.stages[GlobalStack.selectedlocal].leftBoundary;
-        UFE.config.stages[0].rightBoundary = UFE.config.stages[GlobalStack.selectedlocal].rightBoundary;
-        UFE.config.selectedStage = UFE.config.stages[GlobalStack.selectedlocal];
+        UFE.config.stages[0].leftBoundary = UFE.config.stages[GlobalStack.selectedlocation].leftBoundary;
+        UFE.config.stages[0].rightBoundary = UFE.config.stages[GlobalStack.selectedlocation].rightBoundary;
+        UFE.config.selectedStage = UFE.config.stages[GlobalStack.selectedlocation];
 
         UFE.config.p1CharStorage = players[GlobalStack.selectperson];
         UFE.config.p2CharStorage = bots[GlobalStack.selectenemy];

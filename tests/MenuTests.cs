@@ -138,7 +138,7 @@ public class MenuTests : Play
         Assert.Equal(0, Money);
         Assert.True(menu.BTN_SelectLocation.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("location"));
-        Assert.Equal(1, GlobalStack.selectedlocal);
+        Assert.Equal(1, GlobalStack.selectedlocation);
 
         Steps("_ChangeLocation:1");
         Assert.Equal("3000", menu.Text_LocationCost.text);
