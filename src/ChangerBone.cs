@@ -14,8 +14,7 @@ public class ChangerBone : MonoBehaviour
     HitBoxesScript hitboxesOnOriginal;
     public bool copynow;
     public bool copyListnow;
-    string temp;
-    Transform tempTransform;
+    string boneName;
     void Start()
     {
     }
@@ -50,7 +49,7 @@ public class ChangerBone : MonoBehaviour
     }
     public void copy()
     {
-        HitBoxesScript boxes = CopyComponent<HitBoxesScript>(original.GetComponent<HitBoxesScript>(), Copy);
+        CopyComponent<HitBoxesScript>(original.GetComponent<HitBoxesScript>(), Copy);
         copynow = false;
         hitboxesOnOriginal = original.GetComponent<HitBoxesScript>();
         hitboxesOnCopy = Copy.GetComponent<HitBoxesScript>();
@@ -60,10 +59,9 @@ public class ChangerBone : MonoBehaviour
             // Transform.ToString gives "Name (UnityEngine.Transform)", so cutting at the last
             // space leaves "Name". GameObject.Find sees only active objects and returns null when
             // none match, which throws here.
-            temp = hitboxesOnOriginal.hitBoxes[i].position.ToString();
-            temp = temp.Substring(0, temp.LastIndexOf(' '));
-            tempTransform = GameObject.Find(temp).transform;
-            hitboxesOnCopy.hitBoxes[i].position = tempTransform;
+            boneName = hitboxesOnOriginal.hitBoxes[i].position.ToString();
+            boneName = boneName.Substring(0, boneName.LastIndexOf(' '));
+            hitboxesOnCopy.hitBoxes[i].position = GameObject.Find(boneName).transform;
         }
     }
     public void copyList()
@@ -79,16 +77,15 @@ public class ChangerBone : MonoBehaviour
                 CopyList[i - 1].SetActive(false);
             }
             Copy = CopyList[i];
-            HitBoxesScript boxes = CopyComponent<HitBoxesScript>(original.GetComponent<HitBoxesScript>(), Copy);
+            CopyComponent<HitBoxesScript>(original.GetComponent<HitBoxesScript>(), Copy);
             hitboxesOnOriginal = original.GetComponent<HitBoxesScript>();
             hitboxesOnCopy = Copy.GetComponent<HitBoxesScript>();
             hitboxesOnCopy.hitBoxes = System.Array.ConvertAll(hitboxesOnOriginal.hitBoxes, CopyHitBox);
             for (int m = 0; m < hitboxesOnOriginal.hitBoxes.Length; m++)
             {
-                temp = hitboxesOnOriginal.hitBoxes[m].position.ToString();
-                temp = temp.Substring(0, temp.LastIndexOf(' '));
-                tempTransform = GameObject.Find(temp).transform;
-                hitboxesOnCopy.hitBoxes[m].position = tempTransform;
+                boneName = hitboxesOnOriginal.hitBoxes[m].position.ToString();
+                boneName = boneName.Substring(0, boneName.LastIndexOf(' '));
+                hitboxesOnCopy.hitBoxes[m].position = GameObject.Find(boneName).transform;
             }
         }
     }

@@ -11,8 +11,7 @@ public class CreateNewCharacter : MonoBehaviour {
     public string path;
     HitBoxesScript hitboxesOnCopy;
     HitBoxesScript hitboxesOnOriginal;
-    string temp;
-    Transform tempTransform;
+    string boneName;
     public string newCharacterName;
     public int idCharacter;
     [HideInInspector]
@@ -59,7 +58,7 @@ public class CreateNewCharacter : MonoBehaviour {
     }
     public void CopyHitBoxes()
     {
-        HitBoxesScript boxes = CopyComponent<HitBoxesScript>(originalHitBox.GetComponent<HitBoxesScript>(), copyHitBox);
+        CopyComponent<HitBoxesScript>(originalHitBox.GetComponent<HitBoxesScript>(), copyHitBox);
         hitboxesOnOriginal = originalHitBox.GetComponent<HitBoxesScript>();
         hitboxesOnCopy = copyHitBox.GetComponent<HitBoxesScript>();
         hitboxesOnCopy.hitBoxes = System.Array.ConvertAll(hitboxesOnOriginal.hitBoxes, CopyHitBox);
@@ -67,10 +66,9 @@ public class CreateNewCharacter : MonoBehaviour {
         {
             // Strips " (UnityEngine.Transform)" to get the bone name. The copy's bone must be the
             // only active object with that name for Find to return it.
-            temp = hitboxesOnOriginal.hitBoxes[i].position.ToString();
-            temp = temp.Substring(0, temp.LastIndexOf(' '));
-            tempTransform = GameObject.Find(temp).transform;
-            hitboxesOnCopy.hitBoxes[i].position = tempTransform;
+            boneName = hitboxesOnOriginal.hitBoxes[i].position.ToString();
+            boneName = boneName.Substring(0, boneName.LastIndexOf(' '));
+            hitboxesOnCopy.hitBoxes[i].position = GameObject.Find(boneName).transform;
         }
     }
     public void ReplaceMoves()
