@@ -127,16 +127,16 @@ public class MenuManager : MonoBehaviour
     public Text Text_Money;
 
     /// <summary>
-    /// Num counts every call, so an ad is attempted on the 2nd, 5th, 8th... call, and only once the
-    /// ad cooldown allows it.
+    /// adCallCount counts every call, so an ad is attempted on the 2nd, 5th, 8th... call, and only
+    /// once the ad cooldown allows it.
     /// </summary>
     public void showadsmag(){
-        if(Num % 3 == 1){
+        if(adCallCount % 3 == 1){
             if(GBNHZshow.Instance.canShow){
                 GBNHZshow.Instance.ShowNow();
             }
         }
-        Num++;
+        adCallCount++;
     }
 
     //---
@@ -159,7 +159,7 @@ public class MenuManager : MonoBehaviour
     public Text Text_BuyBoomCost;
     public Text Text_BuyHPCost;
     
-    private int Num, Num2;
+    private int adCallCount, Num2;
     //---
 
     //---
@@ -204,7 +204,7 @@ public class MenuManager : MonoBehaviour
     //---
     void Start()
     {
-        Num = 0;
+        adCallCount = 0;
         Num2 = 0;
 
         // Later code reads "money" with GetInt, so the key is created once here.
@@ -369,23 +369,23 @@ public class MenuManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Picks from the male or female list according to the gender flag for index a. Only player
-    /// names are saved, under "CharName"+a. Enemy names are saved by the caller.
+    /// Picks from the male or female list according to the gender flag at index. Only player
+    /// names are saved, under "CharName"+index. Enemy names are saved by the caller.
     /// </summary>
-    private string RandomName(bool enemy, int a)
+    private string RandomName(bool enemy, int index)
     {
         string name = string.Empty;
 
         if(enemy == false){
-            if(Model_Ninjagender[a] == false){
+            if(Model_Ninjagender[index] == false){
                 name = namesM[UnityEngine.Random.Range(0,namesM.Length)];
             }else{
                 name = namesF[UnityEngine.Random.Range(0,namesF.Length)];
             }
-            PlayerPrefs.SetString("CharName"+a, name);
+            PlayerPrefs.SetString("CharName"+index, name);
         }
         else{
-            if(Model_Ninjagenderenemy[a] == false){
+            if(Model_Ninjagenderenemy[index] == false){
                 name = namesME[UnityEngine.Random.Range(0,namesME.Length)];
             }else{
                 name = namesFE[UnityEngine.Random.Range(0,namesFE.Length)];
